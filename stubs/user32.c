@@ -34,7 +34,7 @@ static int Window(intptr_t hWnd)
 int SetWindowsHookEx(int idHook, HookProc lpfn, intptr_t hInstance, int threadId)
 {
     // A hook on every thread needs a module; there is none here.
-    if (idHook != 5 || threadId == 0)
+    if (threadId == 0)
     {
         return 0;
     }
