@@ -1,6 +1,6 @@
 /*
- * Example: a Windows Forms window that discards maximize requests and counts them in its title.
- * The Maximize button asks for a maximize as the maximize box does, through user32's ShowWindow.
+ * Example: a window that discards maximize requests and counts them in its title. Its Maximize
+ * button asks through ShowWindow.
  */
 using System;
 using System.Runtime.InteropServices;
@@ -30,7 +30,7 @@ namespace DiscardMaximize
             form.Controls.Add(button);
 
             Application.Run(form);
-            // The finalizer removes the hook, so the handler lives as long as the window.
+            // The hook lives as long as the handler.
             GC.KeepAlive(handler);
         }
     }

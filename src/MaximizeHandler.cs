@@ -32,6 +32,9 @@ namespace DiscardMaximize
         private static extern bool UnhookWindowsHookEx(int idHook);
 
         [DllImport("user32.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
+        private static extern int CallNextHookEx(int idHook, int nCode, IntPtr wParam, IntPtr lParam);
+
+        [DllImport("user32.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         private static extern uint GetWindowThreadProcessId(IntPtr hWnd,
            out uint lpdwProcessId);
 
@@ -95,17 +98,17 @@ namespace DiscardMaximize
                     }
                     else
                     {
-                        return 0;
+                        return CallNextHookEx(hHook, nCode, wParam, lParam);
                     }
                 }
                 else
                 {
-                    return 0;
+                    return CallNextHookEx(hHook, nCode, wParam, lParam);
                 }
             }
             else
             {
-                return 0;
+                return CallNextHookEx(hHook, nCode, wParam, lParam);
             }
         }
     }

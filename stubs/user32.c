@@ -1,7 +1,6 @@
 /*
- * Plain stand-in for Windows' user32.dll on Linux, built into libuser32.so: tables of windows
- * and of thread-local WH_CBT hooks, with the calls DiscardMaximize, its tests and its example
- * make. It is not Windows; on Windows the real user32.dll is used.
+ * Plain stand-in for Windows' user32.dll on Linux, not Windows: tables of windows and of
+ * thread-local hooks, with the calls that DiscardMaximize, its tests and its example make.
  */
 #define _GNU_SOURCE
 #include <stdint.h>
@@ -33,7 +32,7 @@ static int Window(intptr_t hWnd)
 
 int SetWindowsHookEx(int idHook, HookProc lpfn, intptr_t hInstance, int threadId)
 {
-    // A hook on every thread needs a module; there is none here.
+    // A global hook needs a module; there is none.
     if (threadId == 0)
     {
         return 0;
@@ -45,7 +44,7 @@ int SetWindowsHookEx(int idHook, HookProc lpfn, intptr_t hInstance, int threadId
 
 int UnhookWindowsHookEx(int hhk)
 {
-    if (hhk < 1 || hhk > hookCount || !hooks[hhk - 1].proc)
+    if (hhk < 1 || !hooks[hhk - 1].proc)
     {
         return 0;
     }
@@ -59,14 +58,25 @@ uint32_t GetWindowThreadProcessId(intptr_t hWnd, uint32_t *processId)
     return windows[Window(hWnd)].threadId;
 }
 
-/* Asks the newest hook of the window's thread first; nonzero keeps the old show state. */
-int ShowWindow(intptr_t hWnd, int nCmdShow)
+/* Asks a thread's next live hook below place i, else gives 0. */
+static int Call(int i, int threadId, int nCode, intptr_t wParam, intptr_t lParam)
 {
-    int w = Window(hWnd), old = windows[w].show, i = hookCount;
-    while (--i >= 0 && !(hooks[i].proc && hooks[i].threadId == windows[w].threadId))
+    while (--i >= 0 && !(hooks[i].proc && hooks[i].threadId == threadId))
     {
     }
-    if (i < 0 || hooks[i].proc(1, hWnd, nCmdShow) == 0)
+    return i < 0 ? 0 : hooks[i].proc(nCode, wParam, lParam);
+}
+
+int CallNextHookEx(int hhk, int nCode, intptr_t wParam, intptr_t lParam)
+{
+    return Call(hhk - 1, hooks[hhk - 1].threadId, nCode, wParam, lParam);
+}
+
+/* Nonzero from the window's thread's hooks keeps its old show state. */
+int ShowWindow(intptr_t hWnd, int nCmdShow)
+{
+    int w = Window(hWnd), old = windows[w].show;
+    if (Call(hookCount, windows[w].threadId, 1, hWnd, nCmdShow) == 0)
     {
         windows[w].show = nCmdShow;
     }
