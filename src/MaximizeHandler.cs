@@ -68,9 +68,7 @@ namespace DiscardMaximize
         ~MaximizeHandler()
         {
             // Only a successful unhook clears the stored handle.
-            bool ret = UnhookWindowsHookEx(hHook);
-
-            if (ret == true)
+            if (UnhookWindowsHookEx(hHook))
             {
                 hHook = 0;
             }
