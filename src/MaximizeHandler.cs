@@ -44,10 +44,8 @@ namespace DiscardMaximize
 
             CBTProcedure = new HookProc(CBTProc);
 
-            uint ChwndProcID = 0;
-            uint ChwndThreadID = 0;
-
-            ChwndThreadID = GetWindowThreadProcessId((IntPtr)WHandleToMonitor, out ChwndProcID);
+            uint ChwndProcID;
+            uint ChwndThreadID = GetWindowThreadProcessId((IntPtr)WHandleToMonitor, out ChwndProcID);
 
             // A zero module handle with a specific thread ID scopes the hook to the window's own
             // thread only.
