@@ -49,7 +49,7 @@ namespace DiscardMaximize
 
             // A zero module handle with a specific thread ID scopes the hook to the window's own
             // thread only.
-            hHook = SetWindowsHookEx(WH_CBT, CBTProcedure, (IntPtr)0, (int)ChwndThreadID);
+            hHook = SetWindowsHookEx(WH_CBT, CBTProcedure, IntPtr.Zero, (int)ChwndThreadID);
 
             if (hHook == 0)
             {
